@@ -1,0 +1,6 @@
+namespace PortalParceiro.Data
+{
+    public class DataPlaceholder
+    {
+    }
+}
