@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Text;
-using Utils.Classes.READ;
+using static Utils.Classes.READ;
 
 namespace PortalParceiro.Data.Repository
 {

@@ -7,7 +7,7 @@ using System.Text;
 using PortalParceiro.Business.Contracts;
 using PortalParceiro.Business.Entities;
 using PortalParceiro.Data.DataSets;
-using Utils.Classes.READ;
+using static Utils.Classes.READ;
 
 namespace PortalParceiro.Data.Repository
 {
