@@ -33,7 +33,12 @@ namespace Utils.Classes
 		/// <summary>
 		/// Visualizar
 		/// </summary>
-		Visualizar = 5
+		Visualizar = 5,
+
+		/// <summary>
+		/// Cancelar
+		/// </summary>
+		Cancelar = 6
 
 	}
 }

@@ -63,7 +63,7 @@ namespace PortalParceiro.Classes
             // SessaoExpirada route.
             if (pagina.Session.Count == 0) {
                 pagina.Session.Clear();
-                pagina.Response.Redirect(Utilitarios.Redirecionar("/SessaoExpirada", AcoesPagina.Nenhum, (Hashtable)null));
+                pagina.Response.Redirect(Utilitarios.Redirecionar("/SessaoExpirada", AcoesPagina.Nenhuma, (Hashtable)null));
                 return default(T);
             }
             // The cast throws if the stored value has another type. For a value-type T, a missing

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using DevExpress.Web;
-using DevExpress.Data.Utils;
 
 namespace PortalParceiro.Library.MasterPages
 {

@@ -112,7 +112,7 @@ namespace PortalParceiro.Pages.Boleto
 
                 // Coming back from the report page: restore the filters saved by GuardaFiltros and
                 // rerun the search. This relies on Filtros having been saved before.
-                if (Utilitarios.GetAcao() == AcoesPagina.Voltar)
+                if (Utilitarios.GetAcao() == AcoesPagina.Cancelar)
                 {
                     RecuperaFiltros();
                     Pesquisar();
@@ -360,7 +360,7 @@ namespace PortalParceiro.Pages.Boleto
 
                     Session.Add("XTRAREPORTS_FILTRO", filtros.ToString());
 
-                    Response.Redirect(Utilitarios.Redirecionar(PaginaRelatorio, AcoesPagina.Nenhum, "UrlOrigem", PaginaLocal));
+                    Response.Redirect(Utilitarios.Redirecionar(PaginaRelatorio, AcoesPagina.Nenhuma, "UrlOrigem", PaginaLocal));
                 }
                 else
                 {

@@ -335,7 +335,7 @@ namespace PortalParceiro.Pages.Venda
                     // UrlOrigem brings the viewer back to this page; it is relative, so
                     // VisualizaRelatorio's local-URL check lets it through.
                     Response.Redirect(Utilitarios.Redirecionar(PaginaRelatorio,
-                                                           AcoesPagina.Consultar,
+                                                           AcoesPagina.Pesquisar,
                                                            "UrlOrigem",
                                                            PaginaLocal));
                 }

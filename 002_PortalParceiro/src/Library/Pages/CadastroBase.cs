@@ -1,0 +1,9 @@
+namespace PortalParceiro
+{
+    /// <summary>
+    /// Página base das páginas de cadastro.
+    /// </summary>
+    public class CadastroBase : Base
+    {
+    }
+}

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="PortalParceiro.Library.UserControls.Search" %>
+<input type="search" placeholder="Pesquisar" />

@@ -1,0 +1,9 @@
+namespace PortalParceiro.Library.UserControls
+{
+    /// <summary>
+    /// Caixa de pesquisa do painel de navegação.
+    /// </summary>
+    public partial class Search : System.Web.UI.UserControl
+    {
+    }
+}
