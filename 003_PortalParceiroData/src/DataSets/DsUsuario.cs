@@ -14,14 +14,14 @@ namespace PortalParceiro.Data.DataSets
             {
                 TableName = "USUARIO";
                 Columns.Add("IDUSUARIO", typeof(decimal));
-                Columns.Add("LOGIN", typeof(string));
-                Columns.Add("NOMECOMPLETO", typeof(string));
-                Columns.Add("SENHA", typeof(string));
+                Columns.Add("LOGIN", typeof(string)).MaxLength = 30;
+                Columns.Add("NOMECOMPLETO", typeof(string)).MaxLength = 100;
+                Columns.Add("SENHA", typeof(string)).MaxLength = 50;
                 Columns.Add("SITUACAO", typeof(decimal));
                 Columns.Add("ALTSENHAPRXLOGIN", typeof(decimal));
                 Columns.Add("TIPOACESSO", typeof(decimal));
-                Columns.Add("CPF", typeof(string));
-                Columns.Add("EMAIL", typeof(string));
+                Columns.Add("CPF", typeof(string)).MaxLength = 14;
+                Columns.Add("EMAIL", typeof(string)).MaxLength = 100;
             }
 
             protected override Type GetRowType()
