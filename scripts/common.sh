@@ -26,7 +26,7 @@ iniciar_postgres() {
 # criar_banco NOME [arquivos extras]: a new database with the compat functions and the schema.
 criar_banco() {
   local banco=$1; shift
-  su postgres -c "dropdb --if-exists $banco && createdb -O portal $banco"
+  su postgres -c "dropdb --if-exists --force $banco && createdb -O portal $banco"
   for arquivo in stubs/OracleClient/oracle-compat.sql 003_PortalParceiroData/database/schema.sql "$@"; do
     PGPASSWORD=portal psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U portal -d "$banco" -f "$arquivo"
   done

@@ -93,7 +93,7 @@ namespace PortalParceiro.Web.Library.MasterPages
                 // Shows the first and last words of the name, e.g. "Ana Maria Souza" becomes "Ana
                 // Souza".
                 string[] strNome = NomeUsuarioLogado.Split(' ');
-                labelObject.Text = string.Format("{0} {1}", strNome[0], strNome.Length > 0 ? strNome[strNome.Length - 1] : "");
+                labelObject.Text = string.Format("{0} {1}", strNome[0], strNome.Length > 1 ? strNome[strNome.Length - 1] : "");
             }
         }
 
