@@ -112,7 +112,7 @@ namespace PortalParceiro.Tests
 
             var navegador = Navegador.Entrar("web201", "senha201");
             navegador.Cookies.GetCookies(Navegador.Portal)["ASP.NET_SessionId"].Expired = true;
-            navegador.Get("/Home");
+            Assert.Equal(HttpStatusCode.Found, navegador.Get("/Vendas").Status);
             Assert.EndsWith("/SessaoExpirada?acao=0", navegador.Location);
             Assert.EndsWith("/Login", navegador.Get(navegador.Location).Location);
         }

@@ -31,8 +31,10 @@ namespace PortalParceiro.Web
 
         void Application_Error(object sender, EventArgs e)
         {
-            // Code that runs when an unhandled error occurs
-
+            // A redirect already set (as SessionsRep.GetSession sets for an expired session) is
+            // not an error, though a page catches its thread abort and throws a new exception.
+            if (Response.IsRequestBeingRedirected)
+                Server.ClearError();
         }
 
         void Session_Start(object sender, EventArgs e)
