@@ -169,24 +169,23 @@ namespace System.Data.OracleClient
 
     public int ExecuteNonQuery()
     {
-      if (CommandType != CommandType.StoredProcedure)
-      {
-        using (var cmd = Criar())
-          return cmd.ExecuteNonQuery();
-      }
-
       using (var cmd = Criar())
-      using (var leitor = cmd.ExecuteReader())
       {
-        if (leitor.Read())
+        if (CommandType != CommandType.StoredProcedure)
+          return cmd.ExecuteNonQuery();
+
+        using (var leitor = cmd.ExecuteReader())
         {
-          foreach (var parametro in Parameters.Itens.Where(p => p.Direction != ParameterDirection.Input))
+          if (leitor.Read())
           {
-            int coluna = Enumerable.Range(0, leitor.FieldCount).First(i => string.Equals(leitor.GetName(i), parametro.ParameterName, StringComparison.OrdinalIgnoreCase));
-            parametro.Value = leitor.GetValue(coluna);
+            foreach (var parametro in Parameters.Itens.Where(p => p.Direction != ParameterDirection.Input))
+            {
+              int coluna = Enumerable.Range(0, leitor.FieldCount).First(i => string.Equals(leitor.GetName(i), parametro.ParameterName, StringComparison.OrdinalIgnoreCase));
+              parametro.Value = leitor.GetValue(coluna);
+            }
           }
+          return -1;
         }
-        return -1;
       }
     }
 

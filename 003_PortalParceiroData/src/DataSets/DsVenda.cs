@@ -144,26 +144,6 @@ namespace PortalParceiro.Data.DataSets
                 get { return (string)this["NossoNumero"]; }
             }
 
-            public DateTime DataEmissao
-            {
-                get { return (DateTime)this["DataEmissao"]; }
-            }
-
-            public DateTime DataVencimento
-            {
-                get { return (DateTime)this["DataVencimento"]; }
-            }
-
-            public decimal ValorComissao
-            {
-                get { return (decimal)this["ValorComissao"]; }
-            }
-
-            public decimal ValorBoleto
-            {
-                get { return (decimal)this["ValorBoleto"]; }
-            }
-
             public bool IsDataHoraConfirmacaoNull()
             {
                 return IsNull("DataHoraConfirmacao");
