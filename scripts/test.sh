@@ -13,7 +13,7 @@ dotnet build PortalParceiro.slnx -nologo -v q
 # The web tests drive a copy of the site on the test database, on loopback ports.
 pasta=$(mktemp -d)
 trap 'parar_site "$pasta/nginx"; rm -rf "$pasta"' EXIT
-export PORTAL_URL=http://127.0.0.1:18080 PORTAL_SMTP=2600
+export PORTAL_URL=http://127.0.0.1:18080 PORTAL_SMTP=2600 PORTAL_SITE="$pasta/site"
 site_de_teste "$pasta/site" "$PORTAL_SMTP"
 iniciar_site "$pasta/site" 18080 19000 "$pasta/nginx"
 

@@ -20,6 +20,7 @@ namespace PortalParceiro
 
         private const string LOGIN = "__login";
         private const string DATAVIGENCIA = "31/12/2025"; //DATA ANTES DE EXPIRAR A LICENÇA
+        private const string PARAMETROSEMAIL = "Funcionalidade indisponível no momento ! Detalhes: Parâmetros [RecuperacaoSenhaEmail], [RecuperacaoSenhaNomeRemetente], [RecuperacaoSenhaSMTP], [RecuperacaoSenhaAltUsuario], [RecuperacaoSenhaAltSenha], [RecuperacaoSenhaSMTPPorta], [RecuperacaoSenhaEnableSSL] não definidos no WebConfig.";
 
         protected ASPxFormLayout FormLayout;
 
@@ -134,12 +135,18 @@ namespace PortalParceiro
                     Utilitarios.Alerta(txtLogin,"Funcionalidade indisponível no momento ! Detalhes: Parâmetros [AcaoSistemaIDEmpresaLogado] e [AcaoSistemaIDUsuarioLogado] não definidos no WebConfig.");
                     return;
                 }
+                // Sem os parâmetros do email a nova senha não chegaria ao usuário: confere antes de trocá-la.
+                if (new[] { "RecuperacaoSenhaEmail", "RecuperacaoSenhaNomeRemetente", "RecuperacaoSenhaSMTP", "RecuperacaoSenhaAltUsuario", "RecuperacaoSenhaAltSenha", "RecuperacaoSenhaSMTPPorta", "RecuperacaoSenhaEnableSSL" }.Any(parametro => string.IsNullOrEmpty(ConfigurationManager.AppSettings[parametro])))
+                {
+                    Utilitarios.Alerta(txtLogin, PARAMETROSEMAIL);
+                    return;
+                }
                 const string TipoChaveIdUsuario = "CA";
                 var senha = _usuarioService.NovaSenha();
                 var codigoHashDaSenha = FormsAuthentication.HashPasswordForStoringInConfigFile(senha, "MD5");
                 var usuario = _usuarioService.RecuperarSenha(Int32.Parse(empresaLogado), Int32.Parse(usuarioLogado), TipoChaveIdUsuario, Page.Request.UserHostName, Page.Request.Url.ToString(), LoginAtual, codigoHashDaSenha);
                 EnviarEmail(LoginAtual, senha, usuario.Email, usuario.NomeCompleto);
-                Utilitarios.Alerta(txtLogin, "A nova senha foi enviada para o email: "+ usuario.Email);
+                Utilitarios.Alerta(txtLogin, "A nova senha foi enviada para o email cadastrado do usuário.");
             }
             catch (Exception ex)
             {
@@ -257,7 +264,7 @@ namespace PortalParceiro
 
                 if (string.IsNullOrEmpty(de) || string.IsNullOrEmpty(nomeRemetente) || string.IsNullOrEmpty(smtpCliente) || string.IsNullOrEmpty(smtpUserName) || string.IsNullOrEmpty(smtpSenha) || string.IsNullOrEmpty(smtpPorta) || string.IsNullOrEmpty(smtpSSL))
                 {
-                    Utilitarios.Alerta(txtLogin, "Funcionalidade indisponível no momento ! Detalhes: Parâmetros [RecuperacaoSenhaEmail], [RecuperacaoSenhaNomeRemetente], [RecuperacaoSenhaSMTP], [RecuperacaoSenhaAltUsuario], [RecuperacaoSenhaAltSenha], [RecuperacaoSenhaSMTPPorta], [RecuperacaoSenhaEnableSSL] não definidos no WebConfig.");
+                    Utilitarios.Alerta(txtLogin, PARAMETROSEMAIL);
                     return;
                 }
 

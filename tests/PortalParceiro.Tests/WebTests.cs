@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -74,10 +75,32 @@ namespace PortalParceiro.Tests
             var email = ReceberEmail();
             navegador.Postback("btnEsqueciSenha", "", "txtLogin", "web202");
 
-            Assert.Equal("A nova senha foi enviada para o email: web202@example.com", navegador.Alertas.Single());
+            Assert.Equal("A nova senha foi enviada para o email cadastrado do usuário.", navegador.Alertas.Single());
             var senha = Regex.Match(email.Result, @"Nova Senha: (\S+)").Groups[1].Value;
             Assert.Contains("To: web202@example.com", email.Result);
             Assert.Equal(Banco.Hash(senha) + "|1", Banco.Valor("SELECT senha || '|' || altsenhaprxlogin FROM usuario WHERE idusuario = 202"));
+        }
+
+        [Fact]
+        public void EsqueciASenhaSemOsParametrosDoEmailNaoTrocaASenha()
+        {
+            Banco.CriarUsuario(205, "web205", "antiga", 0, 711);
+            var config = Path.Combine(Environment.GetEnvironmentVariable("PORTAL_SITE"), "web.config");
+            var original = File.ReadAllText(config);
+            File.WriteAllText(config, Regex.Replace(original, "\"RecuperacaoSenhaSMTP\" value=\"[^\"]*\"", "\"RecuperacaoSenhaSMTP\" value=\"\""));
+            try
+            {
+                Thread.Sleep(3000); // o site recarrega quando o web.config muda
+                var navegador = new Navegador().Get("/Login").Postback("btnEsqueciSenha", "", "txtLogin", "web205");
+
+                Assert.StartsWith("Funcionalidade indisponível no momento", navegador.Alertas.Single());
+                Assert.Equal(Banco.Hash("antiga"), Banco.Valor("SELECT senha FROM usuario WHERE idusuario = 205"));
+            }
+            finally
+            {
+                File.WriteAllText(config, original);
+                Thread.Sleep(3000);
+            }
         }
 
         [Fact]
