@@ -158,7 +158,7 @@ namespace Utils.Classes
 
     public static string RemoveMaskMoeada(string value)
     {
-      return Utilitarios.RemoveMask(value.Substring(0, 3));
+      return Utilitarios.RemoveMask(value.Substring(3));
     }
     
     public static string FormataCEP(string cep)
@@ -657,7 +657,7 @@ namespace Utils.Classes
       }
 
       // The action is sent as its integer value. Example: an action with value 2 adds "?acao=2".
-      // Nenhuma sends no acao, and then the "&" below is the first separator instead of "?".
+      // Nenhuma sends no acao, and then the parameters start with "?".
       if (acao != AcoesPagina.Nenhuma)
         url = url + "?acao=" + acao.GetHashCode().ToString();
 
@@ -665,7 +665,7 @@ namespace Utils.Classes
       // A null value throws on ToString. Hashtable order is not insertion order.
       if (parametros != null && parametros.Count > 0)
       {
-        url += "&";
+        url += acao != AcoesPagina.Nenhuma ? "&" : "?";
 
         int i = 0;
         foreach (DictionaryEntry par in parametros)
@@ -1949,9 +1949,10 @@ namespace Utils.Classes
                 if (((TextBoxUtils)page).Text != string.Empty)
                 {
                   // The length limit applies only to string columns. Non-string columns pass
-                  // regardless of MaxLength, and string columns with no declared limit report
-                  // MaxLength -1.
+                  // regardless of MaxLength, and so do string columns with no declared limit
+                  // (MaxLength -1).
                   if (dr.Table.Columns[((TextBoxUtils)page).DataField].MaxLength >= ((TextBoxUtils)page).Text.Length ||
+                      dr.Table.Columns[((TextBoxUtils)page).DataField].MaxLength == -1 ||
                       dr.Table.Columns[((TextBoxUtils)page).DataField].DataType != typeof(string))
                   {
                     if (dr.Table.Columns[((TextBoxUtils)page).DataField].DataType != typeof(DateTime))
@@ -2111,6 +2112,7 @@ namespace Utils.Classes
               if (((TextBoxUtils)page).Text != string.Empty)
               {
                 if (dr.Table.Columns[((TextBoxUtils)page).DataField].MaxLength >= ((TextBoxUtils)page).Text.Length ||
+                    dr.Table.Columns[((TextBoxUtils)page).DataField].MaxLength == -1 ||
                     dr.Table.Columns[((TextBoxUtils)page).DataField].DataType != typeof(string))
                 {
                   if (dr.Table.Columns[((TextBoxUtils)page).DataField].DataType != typeof(DateTime))
@@ -3292,7 +3294,7 @@ namespace Utils.Classes
       {
         while (texto.Length > 0)
         {
-          if (texto.Length >= qtdChar)
+          if (texto.Length > qtdChar)
           {
             string linha = texto.Substring(0, qtdChar);
 

@@ -137,6 +137,7 @@ namespace PortalParceiro.Tests
             formulario.Controls.Add(new TextBoxUtils { DataMember = "USUARIO", DataField = "IDUSUARIO", AutoIncremento = true });
             formulario.Controls.Add(new TextBoxUtils { DataMember = "USUARIO", DataField = "LOGIN", Text = "gravado105" });
             formulario.Controls.Add(new TextBoxUtils { DataMember = "USUARIO", DataField = "NOMECOMPLETO", Text = "Gravado Pela Procedure" });
+            tabela.Columns["NOMECOMPLETO"].MaxLength = -1; // coluna de texto sem tamanho declarado
 
             Utilitarios.Gravar(formulario, linha, AcoesPagina.Incluir, Banco.ConnectionString);
 

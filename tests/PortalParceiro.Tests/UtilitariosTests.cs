@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Globalization;
+using System.IO;
 using System.Threading;
+using System.Web;
 using System.Web.UI.WebControls;
 using Utils.Classes;
 using Utils.Controls;
@@ -26,6 +29,7 @@ namespace PortalParceiro.Tests
             Assert.Equal(string.Empty, Utilitarios.FormataCPF("1234567890a"));
             Assert.Equal("(11)99999-8888", Utilitarios.FormataTelefoneCelularConDDD("11999998888"));
             Assert.Equal("1234567", Utilitarios.RemoveMask("123.456-7"));
+            Assert.Equal("123456", Utilitarios.RemoveMaskMoeada("R$ 1.234,56"));
             Assert.Equal("acao", Utilitarios.RemoverAcentos("ação"));
             Assert.Equal(-2.78m, Utilitarios.Truncar(-2.789m, 2));
             Assert.Equal(new DateTime(2024, 2, 29), Utilitarios.LastDayOfAMonth(new DateTime(2024, 2, 10, 15, 0, 0)));
@@ -123,6 +127,30 @@ namespace PortalParceiro.Tests
 
             Utilitarios.WindowOpenMaximizedOnClick(botao, "Grande.aspx", 1, 1);
             Assert.StartsWith("window.open('Grande.aspx', '', 'width=' + screen.availWidth + ',height=' + screen.availHeight + ',left=0,top=0,", botao.Attributes["onclick"]);
+        }
+
+        [Fact]
+        public void RedirecionarOutroModuloSemAcaoComecaOsParametrosPorInterrogacao()
+        {
+            // Com um HttpContext o Mono passa a ler a configuração do site no domínio todo: roda noutro domínio.
+            var dominio = AppDomain.CreateDomain("web", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                dominio.DoCallBack(RedirecionarOutroModulo);
+                Assert.Equal("/Outro.aspx?id=7", dominio.GetData("Nenhuma"));
+                Assert.Equal("/Outro.aspx?acao=2&id=7", dominio.GetData("Incluir"));
+            }
+            finally
+            {
+                AppDomain.Unload(dominio);
+            }
+        }
+
+        private static void RedirecionarOutroModulo()
+        {
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/Pagina.aspx", ""), new HttpResponse(TextWriter.Null));
+            foreach (var acao in new[] { AcoesPagina.Nenhuma, AcoesPagina.Incluir })
+                AppDomain.CurrentDomain.SetData(acao.ToString(), Utilitarios.RedirecionarOutroModulo("/Outro.aspx", acao, new Hashtable { { "id", 7 } }));
         }
 
         [Fact]
