@@ -42,7 +42,7 @@ namespace PortalParceiro.Data.Repository
                     var tabelas = new StringBuilder();
                     tabelas.Append("SNW_CUIABA_VERIFONE.VW_SNW_BILLET@NETSALES B ");
                     var where = new StringBuilder();
-                    where.Append("B.ID_LOJA IN (" + idLojas + ") AND B.SITUACAO_PEDIDO <> 'I'");
+                    where.Append("B.ID_LOJA IN (" + (idLojas ?? "NULL") + ") AND B.SITUACAO_PEDIDO <> 'I'");
                     Utils.Classes.READ.Pesquisar(dt, tabelas.ToString(), camposPesq, campos.ToString(), "B.DATA_EMISSAO DESC", where.ToString(), ConfigurationManager.ConnectionStrings["ConnectionStringOracleProvider"].ConnectionString);
 
                     var retorno = new List<Boletos>();

@@ -62,7 +62,7 @@ namespace PortalParceiro.Data.Repository
                     tabelas.Append("SNW_CUIABA_VERIFONE.VW_SNW_TRANSACTION@NETSALES V ");
 
                     var where = new StringBuilder();
-                    where.Append("V.ID_LOJA IN (" + idLojas + ")");
+                    where.Append("V.ID_LOJA IN (" + (idLojas ?? "NULL") + ")");
                     Utils.Classes.READ.Pesquisar(dt, tabelas.ToString(), camposPesq, campos.ToString(), "V.DATAHORA_TRANSACAO DESC", where.ToString(), ConfigurationManager.ConnectionStrings["ConnectionStringOracleProvider"].ConnectionString);
 
                     var retorno = new List<Vendas>();
