@@ -193,21 +193,21 @@ namespace PortalParceiro
 
             try
             {
-                var usuarios = _usuarioService.Autenticar(LoginAtual, codigoHashDaSenha);
+                var usuario = _usuarioService.Autenticar(LoginAtual, codigoHashDaSenha);
 
-                if (usuarios == null)
+                if (usuario == null)
                 {
                     Utilitarios.Alerta(txtLogin, "Usuário ou senha inválida!");
                     return false;
                 }
 
-                if (!Seguranca.GetRight(Direitos.SITE_LOGAR, usuarios.Direitos.ToList()))
+                if (!Seguranca.GetRight(Direitos.SITE_LOGAR, usuario.Direitos.ToList()))
                 {
                     Utilitarios.Alerta(txtLogin, "O login não tem direitos para logar-se ao sistema!");
                     return false;
                 }
 
-                var usuariosLojas = (List<UsuarioLojas>)_usuarioLojaService.Obter(usuarios.IdUsuario);
+                var usuariosLojas = (List<UsuarioLojas>)_usuarioLojaService.Obter(usuario.IdUsuario);
 
                 if (usuariosLojas == null || usuariosLojas.Count == 0)
                 {
@@ -215,15 +215,15 @@ namespace PortalParceiro
                     return false;
                 }
 
-                SessionsRep.AddSession(Page, Sessoes.Direitos, usuarios.Direitos);
-                SessionsRep.AddSession(Page, Sessoes.IdUsuario_Logado, Convert.ToInt32(usuarios.IdUsuario));
-                SessionsRep.AddSession(Page, Sessoes.NomeUsuario_Logado, usuarios.NomeCompleto);
-                SessionsRep.AddSession(Page, Sessoes.LoginUsuario_Logado, usuarios.Login);
+                SessionsRep.AddSession(Page, Sessoes.Direitos, usuario.Direitos);
+                SessionsRep.AddSession(Page, Sessoes.IdUsuario_Logado, Convert.ToInt32(usuario.IdUsuario));
+                SessionsRep.AddSession(Page, Sessoes.NomeUsuario_Logado, usuario.NomeCompleto);
+                SessionsRep.AddSession(Page, Sessoes.LoginUsuario_Logado, usuario.Login);
                 //incluindo id de empresa fixado 3
                 SessionsRep.AddSession(Page, Sessoes.IdEmpresa_Logado, 3);
                 SessionsRep.AddSession(Page, Sessoes.NomeEmpresa_Logado, "ASSOCIAÇÃO EXEMPLO DE TRANSPORTES COLETIVOS");
                 SessionsRep.AddSession(Page, Sessoes.DataHora_Logon, DateTime.Now);
-                if (usuarios.AltSenhaPrxLogin == 1)
+                if (usuario.AltSenhaPrxLogin == 1)
                 {
                     SessionsRep.AddSession(Page, Sessoes.AlteraSenha_Login, "S");
                 }

@@ -315,7 +315,7 @@ namespace PortalParceiro.Pages.Boleto
                     IEnumerable<Vendas> vendas = _vendaService.Obter(boleto.IdBoleto).ToList();
                     // Slip amounts go only on the first sale row, so report totals count each slip
                     // once. E.g. a slip of 100 with three sales gives 100, 0, 0.
-                    bool flag = true;
+                    bool primeiraVenda = true;
                     foreach (var v in vendas)
                     {
                         dados.Add(new BoletoVendasRel
@@ -326,9 +326,9 @@ namespace PortalParceiro.Pages.Boleto
                             NossoNumero = boleto.NossoNumero,
                             DataHoraEmissao = boleto.DataHoraEmissao,
                             DataVencimento = boleto.DataVencimento,
-                            ValorBoleto = flag ? boleto.ValorBoleto : 0m,
-                            ValorComissao = flag ? boleto.ValorComissao : 0m,
-                            ValorVenda = flag ? boleto.ValorVenda : 0m,
+                            ValorBoleto = primeiraVenda ? boleto.ValorBoleto : 0m,
+                            ValorComissao = primeiraVenda ? boleto.ValorComissao : 0m,
+                            ValorVenda = primeiraVenda ? boleto.ValorVenda : 0m,
                             IdTransacao = v.IdTransacao,
                             TipoTransacao = v.TipoTransacao,
                             DataHoraTransacao = v.DataHoraTransacao,
@@ -342,7 +342,7 @@ namespace PortalParceiro.Pages.Boleto
                             Status = v.Status,
                             NumeroSAM = v.NumeroSAM
                         });
-                        flag = false;
+                        primeiraVenda = false;
                     }
                 }
 

@@ -187,8 +187,8 @@ namespace PortalParceiro.Pages.Venda
                 if (ddlLoja.Text != String.Empty)
                 {
                     // Obtem as lojas selecionadas
-                    string[] x = "IdLoja".Split(';');
-                    var lojas = ddlLoja.GridView.GetSelectedFieldValues(x);
+                    string[] key = "IdLoja".Split(';');
+                    var lojas = ddlLoja.GridView.GetSelectedFieldValues(key);
                     for (int i = 0; i < lojas.Count; i++)
                     {
                         object loja = lojas[i];
