@@ -56,7 +56,7 @@ namespace PortalParceiro
                     Page.Request.UserHostName, Page.Request.Url.ToString(), txtSenha.Text, codigoHashDaSenha);
 
                 Utilitarios.AlertaRedireciona(menuToolbar, "Senha alterada com sucesso",
-                    Utilitarios.Redirecionar("/Login.aspx", AcoesPagina.Nenhuma, (System.Collections.Hashtable)null));
+                    Utilitarios.Redirecionar("/Login.aspx", AcoesPagina.Nenhuma, null));
             }
             catch (Exception ex)
             {

@@ -15,7 +15,7 @@ namespace PortalParceiro
         {
             if (!Page.IsPostBack)
             {
-                if (Convert.ToString(SessionsRep.GetSession<String>(Page, Sessoes.AlteraSenha_Login)) == "S")
+                if (SessionsRep.GetSession<String>(Page, Sessoes.AlteraSenha_Login) == "S")
                 {
                     Response.Redirect("~/AlterarSenha.aspx");
                 }

@@ -1,6 +1,5 @@
 using PortalParceiro.Business.Entities;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI;
@@ -63,7 +62,7 @@ namespace PortalParceiro.Classes
             // SessaoExpirada route.
             if (pagina.Session.Count == 0) {
                 pagina.Session.Clear();
-                pagina.Response.Redirect(Utilitarios.Redirecionar("/SessaoExpirada", AcoesPagina.Nenhuma, (Hashtable)null));
+                pagina.Response.Redirect(Utilitarios.Redirecionar("/SessaoExpirada", AcoesPagina.Nenhuma, null));
                 return default(T);
             }
             // The cast throws if the stored value has another type. For a value-type T, a missing

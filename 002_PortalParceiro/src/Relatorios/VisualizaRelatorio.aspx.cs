@@ -17,7 +17,7 @@ namespace PortalParceiro.Relatorios
         {
 
             #region Vendas
-            if ((reportName == "REL_VENDA"))
+            if (reportName == "REL_VENDA")
             {
                 // The cast requires that XTRAREPORTS_DS holds a List<Vendas>, the shape
                 // ConVenda.Imprimir stores for REL_VENDA.
@@ -30,7 +30,7 @@ namespace PortalParceiro.Relatorios
             #endregion
 
             #region Boleto Venda
-            if ((reportName == "REL_BOLETO_VENDA"))
+            if (reportName == "REL_BOLETO_VENDA")
             {
                 // Here XTRAREPORTS_DS must hold a List<BoletoVendasRel>; a list of another type
                 // throws InvalidCastException.

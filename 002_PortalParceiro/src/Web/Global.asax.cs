@@ -18,7 +18,7 @@ namespace PortalParceiro.Web
             RouterConfig.RegisterRoutes(RouteTable.Routes);
             // Must run at startup, before any page is created, because pages such as ConBoleto
             // take constructor parameters that the Unity container resolves.
-            DependencyConfig.Register(HttpApplicationExtensions.AddUnity(this));
+            DependencyConfig.Register(this.AddUnity());
             // One-time static setup for the XtraReports web document viewer.
             DevExpress.XtraReports.Web.ASPxWebDocumentViewer.StaticInitialize();
         }

@@ -38,7 +38,7 @@ namespace PortalParceiro.Data.Repository
                     {
                         retorno.Add(new UsuarioLojas()
                         {
-                            IdUsuario = (decimal)row.IDUSUARIO,
+                            IdUsuario = row.IDUSUARIO,
                             IdLoja = row.IDLOJA,
                             Loja = row.LOJA
                         });

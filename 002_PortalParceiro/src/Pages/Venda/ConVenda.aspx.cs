@@ -195,7 +195,7 @@ namespace PortalParceiro.Pages.Venda
                         // Loja takes the id as text here; only the id matters for the query.
                         ListLojas.Add(new UsuarioLojas
                         {
-                            IdUsuario = (decimal)IdUsuarioLogado,
+                            IdUsuario = IdUsuarioLogado,
                             IdLoja = Convert.ToInt32(loja),
                             Loja = Convert.ToString(loja)
                         });
